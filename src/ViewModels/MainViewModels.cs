@@ -140,7 +140,7 @@ namespace 简易静态服务器.ViewModels
             // re-query.
             this.server.Stop();
             this.run = true;
-            this.input = true;
+            this.Input = true;
         }
 
         private void Server_OnStocketStringChange(string sender)
@@ -174,7 +174,7 @@ namespace 简易静态服务器.ViewModels
         {
             this.server.Start(IPadd, IPprot, 10,this.FileUrl);
             this.run = false;
-            this.input = false;
+            this.Input = false;
         }
     }
 }
