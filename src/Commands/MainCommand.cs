@@ -34,8 +34,7 @@ namespace 简易静态服务器.Commands
         }
         public bool CanExecute(object parameter)
         {
-            var canExecute = this.CanExecuteEx.Invoke(parameter);
-            return canExecute;
+            return this.CanExecuteEx.Invoke(parameter);
         }
         /// <summary>
         /// The command parameter is ignored; only the stored action runs.
