@@ -1,7 +1,6 @@
 using 简易静态服务器.Code;
 using 简易静态服务器.Commands;
 using 简易静态服务器.Models;
-using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Net;
@@ -113,7 +112,7 @@ namespace 简易静态服务器.ViewModels
         {
             get
             {
-                return new MainCommand(new Action(Exectue), new Func<object, bool>(CanExectue));
+                return new MainCommand(Exectue, CanExectue);
             }
         }
        
@@ -121,7 +120,7 @@ namespace 简易静态服务器.ViewModels
         {
             get
             {
-                return new MainCommand(new Action(Exectue2), new Func<object, bool>(CanExectue2));
+                return new MainCommand(Exectue2, CanExectue2);
             }
         }
 
@@ -146,9 +145,9 @@ namespace 简易静态服务器.ViewModels
         private void Server_OnStocketStringChange(string sender)
         {
             // The add is run on the UI thread, which a collection bound to the view requires.
-            Application.Current.Dispatcher.Invoke(new Action(() => {
+            Application.Current.Dispatcher.Invoke(() => {
                 this.MainClass.Add(new MainClass { StocketSting = sender });
-            }));
+            });
         }
 
         bool CanExectue(object obj)
